@@ -148,12 +148,12 @@ namespace WebApiElnevel.Service
         /// Calls the procedure with no parameters and no paging; the whole result set is loaded
         /// into memory.
         /// </summary>
-        public List<InvProductItemDto> ListFilteredPageEcommercex()
+        public List<InvProductsDto> ListFilteredPageEcommercex()
         {
-            List<InvProductItemDto> result = new List<InvProductItemDto>();
+            List<InvProductsDto> result = new List<InvProductsDto>();
             try
             {
-                result = _db.Database.SqlQuery<InvProductItemDto>("dbo.GetProductsStockPag").ToList();
+                result = _db.Database.SqlQuery<InvProductsDto>("dbo.GetProductsStockPag").ToList();
 
                 return result;
             }
@@ -167,12 +167,12 @@ namespace WebApiElnevel.Service
             }
         }
 
-        public List<InvProductosDordedexDto> ListFilteredPageEcommerce()
+        public List<InvProductosRaltenorDto> ListFilteredPageEcommerce()
         {
-            List<InvProductosDordedexDto> result = new List<InvProductosDordedexDto>();
+            List<InvProductosRaltenorDto> result = new List<InvProductosRaltenorDto>();
             try
             {
-                result = _db.Database.SqlQuery<InvProductosDordedexDto>("dbo.GetProductsStockEcommerceDordedex").ToList();
+                result = _db.Database.SqlQuery<InvProductosRaltenorDto>("dbo.GetProductsStockEcommerceDordedex").ToList();
 
                 return result;
             }
@@ -346,12 +346,12 @@ namespace WebApiElnevel.Service
 
 
 
-        public List<InvProductosVelbevelDto> ListFilteredPageEcommerceVelbevel()
+        public List<InvProductosRaltenorDto> ListFilteredPageEcommerceVelbevel()
         {
-            List<InvProductosVelbevelDto> result = new List<InvProductosVelbevelDto>();
+            List<InvProductosRaltenorDto> result = new List<InvProductosRaltenorDto>();
             try
             {
-                result = _db.Database.SqlQuery<InvProductosVelbevelDto>("dbo.GetProductsStockEcommerceVelbevel").ToList();
+                result = _db.Database.SqlQuery<InvProductosRaltenorDto>("dbo.GetProductsStockEcommerceVelbevel").ToList();
 
                 return result;
             }
@@ -367,12 +367,12 @@ namespace WebApiElnevel.Service
 
 
 
-        public List<InvProductosValrorelDto> ListFilteredPageEcommerceValrorel()
+        public List<InvProductosRaltenorDto> ListFilteredPageEcommerceValrorel()
         {
-            List<InvProductosValrorelDto> result = new List<InvProductosValrorelDto>();
+            List<InvProductosRaltenorDto> result = new List<InvProductosRaltenorDto>();
             try
             {
-                result = _db.Database.SqlQuery<InvProductosValrorelDto>("dbo.GetProductsStockPagValrorel").ToList();
+                result = _db.Database.SqlQuery<InvProductosRaltenorDto>("dbo.GetProductsStockPagValrorel").ToList();
 
                 return result;
             }
