@@ -1,6 +1,7 @@
 // Stand-in for ASP.NET Identity 2, which no registry here serves: only the role members that
 // this project calls, stored through EF6 in dbo.AspNetRoles.
 using System;
+using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Data.Entity;
 using System.Linq;
@@ -16,7 +17,9 @@ namespace Microsoft.AspNet.Identity.EntityFramework
             Id = Guid.NewGuid().ToString();
         }
 
+        [StringLength(128)]
         public string Id { get; set; }
+        [StringLength(256)]
         public string Name { get; set; }
     }
 
