@@ -26,9 +26,7 @@ namespace WebApiElnevel.Service
 
             IdentityRole role = new IdentityRole();
             role.Name = Name;
-            // The IdentityResult from Create is not inspected before returning true.
-            RoleManager.Create(role);
-            return true;
+            return RoleManager.Create(role).Succeeded;
         }
     }
 }
