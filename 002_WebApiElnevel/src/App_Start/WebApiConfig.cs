@@ -1,0 +1,12 @@
+using System.Web.Http;
+
+namespace WebApiElnevel
+{
+    public static class WebApiConfig
+    {
+        public static void Register(HttpConfiguration config)
+        {
+            config.MapHttpAttributeRoutes();
+        }
+    }
+}

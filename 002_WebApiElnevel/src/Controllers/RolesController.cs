@@ -1,0 +1,15 @@
+using System.Web.Http;
+using WebApiElnevel.Service;
+
+namespace WebApiElnevel.Controllers
+{
+    [RoutePrefix("api/roles")]
+    public class RolesController : ApiController
+    {
+        [HttpPost, Route("")]
+        public bool AddNewRol(string name)
+        {
+            return new RolServices().AddNewRol(name);
+        }
+    }
+}
