@@ -144,7 +144,7 @@ static class Program
             if (request == 5)
             {
                 w.Write(new byte[] { 8, 8 });
-                w.Write(Interlocked.Increment(ref transactions));
+                w.Write(++transactions);
                 w.Write((byte)0);
             }
             else
