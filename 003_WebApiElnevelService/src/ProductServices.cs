@@ -14,13 +14,18 @@ namespace WebApiElnevel.Service
     /// Each instance opens one ApplicationDbContext and every method below reuses it, so queries on
     /// the same instance share one context.
     /// </summary>
-    public class ProductServices
+    public class ProductServices : IDisposable
     {
         private ApplicationDbContext _db;
 
         public ProductServices()
         {
             _db = new ApplicationDbContext();
+        }
+
+        public void Dispose()
+        {
+            _db.Dispose();
         }
 
         /// <summary>

@@ -9,13 +9,18 @@ namespace WebApiElnevel.Service
     /// Uses its own IdentitySystemDbContext, separate from the catalogue context in
     /// ProductServices.
     /// </summary>
-    public class RolServices
+    public class RolServices : IDisposable
     {
         private IdentitySystemDbContext _db;
 
         public RolServices()
         {
             _db = new IdentitySystemDbContext();
+        }
+
+        public void Dispose()
+        {
+            _db.Dispose();
         }
 
         public Boolean AddNewRol(string Name)

@@ -12,79 +12,114 @@ namespace WebApiElnevel.Controllers
         [HttpGet, Route("")]
         public List<ProductDto> GetAll()
         {
-            return new ProductServices().GetAll();
+            using (var services = new ProductServices())
+            {
+                return services.GetAll();
+            }
         }
 
         [HttpGet, Route("paging")]
         public List<ProductDto> GetAllPaging(int numpag, int tam)
         {
-            return new ProductServices().GetAllPaging(numpag, tam);
+            using (var services = new ProductServices())
+            {
+                return services.GetAllPaging(numpag, tam);
+            }
         }
 
         [HttpGet, Route("active")]
         public List<ProductDto> GetAllActive(bool status)
         {
-            return new ProductServices().GetAllActive(status);
+            using (var services = new ProductServices())
+            {
+                return services.GetAllActive(status);
+            }
         }
 
         [HttpPost, Route("stock")]
         public PagedList<InvProductsDto> ListFilteredPage(InvFilterProductsDto input)
         {
-            return new ProductServices().ListFilteredPage(input);
+            using (var services = new ProductServices())
+            {
+                return services.ListFilteredPage(input);
+            }
         }
 
         [HttpGet, Route("stock")]
         public List<InvProductsDto> ListFilteredPageEcommercex()
         {
-            return new ProductServices().ListFilteredPageEcommercex();
+            using (var services = new ProductServices())
+            {
+                return services.ListFilteredPageEcommercex();
+            }
         }
 
         [HttpGet, Route("ecommerce/dordedex")]
         public List<InvProductosRaltenorDto> ListFilteredPageEcommerce()
         {
-            return new ProductServices().ListFilteredPageEcommerce();
+            using (var services = new ProductServices())
+            {
+                return services.ListFilteredPageEcommerce();
+            }
         }
 
         [HttpGet, Route("ecommerce/velbevel")]
         public List<InvProductosRaltenorDto> ListFilteredPageEcommerceVelbevel()
         {
-            return new ProductServices().ListFilteredPageEcommerceVelbevel();
+            using (var services = new ProductServices())
+            {
+                return services.ListFilteredPageEcommerceVelbevel();
+            }
         }
 
         [HttpGet, Route("ecommerce/valrorel")]
         public List<InvProductosRaltenorDto> ListFilteredPageEcommerceValrorel()
         {
-            return new ProductServices().ListFilteredPageEcommerceValrorel();
+            using (var services = new ProductServices())
+            {
+                return services.ListFilteredPageEcommerceValrorel();
+            }
         }
 
         [HttpGet, Route("ecommerce/raltenor")]
         public List<InvProductosRaltenorDto> ListFilteredPageEcommerceRaltenor()
         {
-            return new ProductServices().ListFilteredPageEcommerceRaltenor();
+            using (var services = new ProductServices())
+            {
+                return services.ListFilteredPageEcommerceRaltenor();
+            }
         }
 
         [HttpPost, Route("torrerio")]
         public PagedList<InvProductosPagTorrerioDto> ListFilteredPageEcommercePagTorrerio(InvFilterProductPagTorrerio input)
         {
-            return new ProductServices().ListFilteredPageEcommercePagTorrerio(input);
+            using (var services = new ProductServices())
+            {
+                return services.ListFilteredPageEcommercePagTorrerio(input);
+            }
         }
 
         [HttpGet, Route("torrerio")]
         public PrincipalDto ListFilteredPageEcommerceTorrerio()
         {
-            var services = new ProductServices();
-            return new PrincipalDto()
+            using (var services = new ProductServices())
             {
-                Datosprincipales = services.ListFilteredPageEcommerceTorrerio(),
-                Imagenes = services.ListFilteredProductsStockImagenes(),
-                Cuotas = services.ListFilteredProductsStockCuotas(),
-            };
+                return new PrincipalDto()
+                {
+                    Datosprincipales = services.ListFilteredPageEcommerceTorrerio(),
+                    Imagenes = services.ListFilteredProductsStockImagenes(),
+                    Cuotas = services.ListFilteredProductsStockCuotas(),
+                };
+            }
         }
 
         [HttpGet, Route("tiendas")]
         public List<TiendasCreditoDto> ListFilteredProductsStockTiendas()
         {
-            return new ProductServices().ListFilteredProductsStockTiendas();
+            using (var services = new ProductServices())
+            {
+                return services.ListFilteredProductsStockTiendas();
+            }
         }
     }
 }

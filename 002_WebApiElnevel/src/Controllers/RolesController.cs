@@ -9,7 +9,10 @@ namespace WebApiElnevel.Controllers
         [HttpPost, Route("")]
         public bool AddNewRol(string name)
         {
-            return new RolServices().AddNewRol(name);
+            using (var services = new RolServices())
+            {
+                return services.AddNewRol(name);
+            }
         }
     }
 }
