@@ -5,12 +5,12 @@
 # Usage: bash start.sh [DATA.sql ...]
 set -euo pipefail
 root=$(cd "$(dirname "$0")" && pwd)
-dotnet build "$root/002_WebApiElnevel/WebApiElnevel.csproj"
+dotnet build "$root/WebApiElnevel/WebApiElnevel.csproj"
 dotnet build "$root/stubs/SqlServer"
 work=$(mktemp -d)
 trap 'kill $(jobs -p) 2> /dev/null; rm -rf "$work"' EXIT
 trap 'exit 130' INT TERM
-dotnet "$root/stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll" 1433 "$root/001_WebApiElnevelPersistanceMigratio/Database/schema.sql" "$@" &
-fastcgi-mono-server4 "/applications=/:$root/002_WebApiElnevel" /socket=tcp:127.0.0.1:9000 &
-nginx -e stderr -p "$work" -c "$root/002_WebApiElnevel/nginx.conf" &
+dotnet "$root/stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll" 1433 "$root/WebApiElnevel.Persistance/Database/schema.sql" "$@" &
+fastcgi-mono-server4 "/applications=/:$root/WebApiElnevel" /socket=tcp:127.0.0.1:9000 &
+nginx -e stderr -p "$work" -c "$root/WebApiElnevel/nginx.conf" &
 wait

@@ -20,7 +20,7 @@ namespace WebApiElnevel.Tests
             var port = new SqlConnectionStringBuilder(ConfigurationManager.ConnectionStrings["DefaultConnection"].ConnectionString).DataSource.Split(',')[1];
             Start(root, "build stubs/SqlServer").StandardOutput.ReadToEnd();
             _server = Start(root, "stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll " + port
-                + " 001_WebApiElnevelPersistanceMigratio/Database/schema.sql tests/data.sql");
+                + " WebApiElnevel.Persistance/Database/schema.sql tests/data.sql");
             // The stand-in writes its first line once the scripts have run and it listens.
             _server.StandardOutput.ReadLine();
         }
