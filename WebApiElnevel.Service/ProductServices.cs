@@ -172,7 +172,7 @@ namespace WebApiElnevel.Service
             }
         }
 
-        public List<InvProductosRaltenorDto> ListFilteredPageEcommerce()
+        public List<InvProductosRaltenorDto> ListFilteredPageEcommerceDordedex()
         {
             List<InvProductosRaltenorDto> result = new List<InvProductosRaltenorDto>();
             try

@@ -55,11 +55,11 @@ namespace WebApiElnevel.Controllers
         }
 
         [HttpGet, Route("ecommerce/dordedex")]
-        public List<InvProductosRaltenorDto> ListFilteredPageEcommerce()
+        public List<InvProductosRaltenorDto> ListFilteredPageEcommerceDordedex()
         {
             using (var services = new ProductServices())
             {
-                return services.ListFilteredPageEcommerce();
+                return services.ListFilteredPageEcommerceDordedex();
             }
         }
 
