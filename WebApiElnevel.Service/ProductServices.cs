@@ -35,14 +35,12 @@ namespace WebApiElnevel.Service
         public List<ProductDto> GetAll()
         {
             // The projection runs in the database, so only Id, ProductName and Active are read.
-            var l = _db.Products.Select(t => new ProductDto()
+            return _db.Products.Select(t => new ProductDto()
             {
                 Id = t.Id,
                 Nombre = t.ProductName,
                 Activo = t.Active,
             }).ToList();
-
-            return l;
         }
 
         public List<ProductDto> GetAllPaging(int numpag, int tam)
