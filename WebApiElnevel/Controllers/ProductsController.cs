@@ -9,117 +9,93 @@ namespace WebApiElnevel.Controllers
     [RoutePrefix("api/products")]
     public class ProductsController : ApiController
     {
+        // Web API makes one controller a request and disposes it when the request ends.
+        private readonly ProductServices _services = new ProductServices();
+
         [HttpGet, Route("")]
         public List<ProductDto> GetAll()
         {
-            using (var services = new ProductServices())
-            {
-                return services.GetAll();
-            }
+            return _services.GetAll();
         }
 
         [HttpGet, Route("paging")]
         public List<ProductDto> GetAllPaging(int numpag, int tam)
         {
-            using (var services = new ProductServices())
-            {
-                return services.GetAllPaging(numpag, tam);
-            }
+            return _services.GetAllPaging(numpag, tam);
         }
 
         [HttpGet, Route("active")]
         public List<ProductDto> GetAllActive(bool status)
         {
-            using (var services = new ProductServices())
-            {
-                return services.GetAllActive(status);
-            }
+            return _services.GetAllActive(status);
         }
 
         [HttpPost, Route("stock")]
         public PagedList<InvProductsDto> ListFilteredPage(InvFilterProductsDto input)
         {
-            using (var services = new ProductServices())
-            {
-                return services.ListFilteredPage(input);
-            }
+            return _services.ListFilteredPage(input);
         }
 
         [HttpGet, Route("stock")]
         public List<InvProductsDto> ListFilteredPageEcommercex()
         {
-            using (var services = new ProductServices())
-            {
-                return services.ListFilteredPageEcommercex();
-            }
+            return _services.ListFilteredPageEcommercex();
         }
 
         [HttpGet, Route("ecommerce/dordedex")]
         public List<InvProductosRaltenorDto> ListFilteredPageEcommerceDordedex()
         {
-            using (var services = new ProductServices())
-            {
-                return services.ListFilteredPageEcommerceDordedex();
-            }
+            return _services.ListFilteredPageEcommerceDordedex();
         }
 
         [HttpGet, Route("ecommerce/velbevel")]
         public List<InvProductosRaltenorDto> ListFilteredPageEcommerceVelbevel()
         {
-            using (var services = new ProductServices())
-            {
-                return services.ListFilteredPageEcommerceVelbevel();
-            }
+            return _services.ListFilteredPageEcommerceVelbevel();
         }
 
         [HttpGet, Route("ecommerce/valrorel")]
         public List<InvProductosRaltenorDto> ListFilteredPageEcommerceValrorel()
         {
-            using (var services = new ProductServices())
-            {
-                return services.ListFilteredPageEcommerceValrorel();
-            }
+            return _services.ListFilteredPageEcommerceValrorel();
         }
 
         [HttpGet, Route("ecommerce/raltenor")]
         public List<InvProductosRaltenorDto> ListFilteredPageEcommerceRaltenor()
         {
-            using (var services = new ProductServices())
-            {
-                return services.ListFilteredPageEcommerceRaltenor();
-            }
+            return _services.ListFilteredPageEcommerceRaltenor();
         }
 
         [HttpPost, Route("torrerio")]
         public PagedList<InvProductosPagTorrerioDto> ListFilteredPageEcommercePagTorrerio(InvFilterProductPagTorrerio input)
         {
-            using (var services = new ProductServices())
-            {
-                return services.ListFilteredPageEcommercePagTorrerio(input);
-            }
+            return _services.ListFilteredPageEcommercePagTorrerio(input);
         }
 
         [HttpGet, Route("torrerio")]
         public PrincipalDto ListFilteredPageEcommerceTorrerio()
         {
-            using (var services = new ProductServices())
+            return new PrincipalDto()
             {
-                return new PrincipalDto()
-                {
-                    Datosprincipales = services.ListFilteredPageEcommerceTorrerio(),
-                    Imagenes = services.ListFilteredProductsStockImagenes(),
-                    Cuotas = services.ListFilteredProductsStockCuotas(),
-                };
-            }
+                Datosprincipales = _services.ListFilteredPageEcommerceTorrerio(),
+                Imagenes = _services.ListFilteredProductsStockImagenes(),
+                Cuotas = _services.ListFilteredProductsStockCuotas(),
+            };
         }
 
         [HttpGet, Route("tiendas")]
         public List<TiendasCreditoDto> ListFilteredProductsStockTiendas()
         {
-            using (var services = new ProductServices())
+            return _services.ListFilteredProductsStockTiendas();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
             {
-                return services.ListFilteredProductsStockTiendas();
+                _services.Dispose();
             }
+            base.Dispose(disposing);
         }
     }
 }
